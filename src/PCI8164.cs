@@ -696,7 +696,7 @@ namespace DRAVALIN.Device
 		/// <returns></returns>
 		public override int IOOutput (int aPIN, bool value) // IO Output
 		{
-			return 0;
+			return _lastMessage = PCI8164Wrapper._8164_d_output((short)m_CardNum, (short)aPIN, (short)(value ? 1 : 0));
 		}
 			
 
@@ -706,7 +706,9 @@ namespace DRAVALIN.Device
 		/// <returns>16 bits input data</returns>
 		public override int	GetIOStatus() // Get IO Status
 		{
-			return 0;
+			ushort Status = 0;
+			_lastMessage = PCI8164Wrapper._8164_get_dio_status((short)m_CardNum, ref Status);
+			return Status;
 		}
 
 		/// <summary>
