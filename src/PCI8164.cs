@@ -14,8 +14,8 @@ namespace DRAVALIN.Device
 	{
 		#region Variables
 		/// <summary>
-		/// Set only when CardInitial returns success. Release checks it so that the card is closed
-		/// only after a successful open.
+		/// Set when CardInitial opens the card, and cleared when Release closes it. Release checks it
+		/// so that the card is closed once, and only after a successful open.
 		/// </summary>
 		private bool m_bActive;
 		/// <summary>
@@ -49,6 +49,7 @@ namespace DRAVALIN.Device
 			// The poller starts in the constructor, before the card is opened. It reads status
 			// only for the m_AxisNum axes, so it does no card work until that count is set.
 			m_Thread = new Thread(new ThreadStart(ThreadProc));
+			m_Thread.IsBackground = true;
 			m_Thread.Start();
 		}
 
@@ -69,7 +70,7 @@ namespace DRAVALIN.Device
 			// the flag at its next check.
 			if(null != m_Thread)
 			{
-				if(m_ReadWaitHandleExist.WaitOne(500))
+				if(!m_ReadWaitHandleExist.WaitOne(500))
 					m_Thread.Abort();
 
 				m_Thread.Join();
@@ -181,10 +182,12 @@ namespace DRAVALIN.Device
 			m_CardNum = CardID_InBit;
 
 			short iCardNum = (short)m_CardNum;
-			// The card is opened first and then configured from m_FilePath. The result of the
-			// configuration load is the one tested below.
+			// The card is opened first and then, if it opened, configured from m_FilePath. The
+			// first failing result is the one tested below.
 			_lastMessage = PCI8164Wrapper._8164_initial(ref iCardNum);
-			_lastMessage = PCI8164Wrapper._8164_config_from_file(this.m_FilePath);
+			m_bActive = (_lastMessage == 0);
+			if(m_bActive)
+				_lastMessage = PCI8164Wrapper._8164_config_from_file(this.m_FilePath);
 			m_CardNum = iCardNum;
 			CardID_InBit = m_CardNum;
 
@@ -219,6 +222,7 @@ namespace DRAVALIN.Device
 				// marked active.
 				this.IntCcontrol(m_CardNum, 0);
 				_lastMessage = PCI8164Wrapper._8164_close();
+				m_bActive = false;
 			}
 
 			//release the velocity and io buffer
@@ -515,7 +519,7 @@ namespace DRAVALIN.Device
 		/// <returns>TRUE:done, FALSE:busy</returns>
 		public override bool	MotionDone(int AxisNo) //Motion Done
 		{
-			return (_lastMessage == PCI8164Wrapper._8164_motion_done((short)AxisNo))?true:false;
+			return (0 == PCI8164Wrapper._8164_motion_done((short)AxisNo))?true:false;
 		}
 
 
@@ -745,7 +749,7 @@ namespace DRAVALIN.Device
 				// another sweep.
 				if(m_IsTerminate)
 				{
-					return;
+					break;
 				}
 
 				// Locking the device keeps each sweep over all axes in one piece against other

@@ -497,11 +497,10 @@ namespace DRAVALIN.Device
 		public static extern short _8164_set_int_factor(short AxisNo, UInt32 int_factor);
 
 		/// <summary>
-		/// The event handle comes back through a ref int. On 64-bit, a 32-bit int is narrower than
-		/// a native handle, so the value may not hold a full handle.
+		/// The event handle comes back through a ref IntPtr, which is as wide as a native handle.
 		/// </summary>
 		[DllImport("8164x64.dll", SetLastError = true)]
-		public static extern short _8164_int_enable(short CardNo, ref int phEvent);
+		public static extern short _8164_int_enable(short CardNo, ref IntPtr phEvent);
 
 		[DllImport("8164x64.dll", SetLastError = true)]
 		public static extern short _8164_int_disable(short CardNo);

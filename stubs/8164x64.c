@@ -8,8 +8,10 @@
  * When the environment variable PCI8164_TRACE names a file, every call appends one line to it:
  * the function's name, then its input arguments, separated by spaces.
  *
+ * When the environment variable PCI8164_CARDS is 0, no card is present and _8164_initial fails.
+ *
  * Return codes: 0 no error; ERR_AXIS an axis outside 0-3; ERR_FILE a configuration file that
- * cannot be opened; ERR_CHANNEL a digital output channel outside 0-15.
+ * cannot be opened; ERR_CHANNEL a digital output channel outside 0-15; ERR_NO_CARD no card found.
  * Status word of _8164_get_io_status: STS_SERVO_ON while the servo is on, STS_MOVING while the
  * axis runs.
  */
@@ -23,6 +25,7 @@
 #define ERR_AXIS (-1)
 #define ERR_FILE (-2)
 #define ERR_CHANNEL (-3)
+#define ERR_NO_CARD (-4)
 #define STS_SERVO_ON 0x0001
 #define STS_MOVING 0x0002
 
@@ -104,7 +107,14 @@ static short move_to(short AxisNo, double pos)
 
 short _8164_initial(short *ExistCards)
 {
+	const char *cards = getenv("PCI8164_CARDS");
+
 	trace(__func__, "");
+	if (cards != NULL && strcmp(cards, "0") == 0)
+	{
+		*ExistCards = 0;
+		return ERR_NO_CARD;
+	}
 	memset(axes, 0, sizeof axes);
 	dio = 0;
 	*ExistCards = 1;

@@ -1,5 +1,7 @@
 using System;
+using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using Xunit;
 using DRAVALIN.Device;
@@ -19,6 +21,9 @@ namespace DRAVALIN.Tests
 				Assert.Equal(1, card.CardID);
 				Assert.Equal(0, card.Device.GetLastMessage());
 				Assert.Contains("_8164_config_from_file " + Program.DefaultFilePath, card.Trace());
+				// A device that is never disposed must not keep the process alive.
+				Thread poller = (Thread)typeof(PCI8164).GetField("m_Thread", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(card.Device);
+				Assert.True(poller.IsBackground);
 			}
 		}
 
@@ -58,9 +63,17 @@ namespace DRAVALIN.Tests
 					Assert.NotEqual(0, card.Device.GetLastMessage());
 					Assert.Contains("MotionCard create fail. Error code:" + card.Device.GetLastMessage(), log.ToString());
 				}
+				Environment.SetEnvironmentVariable("PCI8164_CARDS", "0");
+				using(TestDevice card = new TestDevice())
+				{
+					Assert.False(card.Opened);
+					Assert.Equal(-4, card.Device.GetLastMessage());
+					Assert.Equal(0, card.Count("_8164_config_from_file"));
+				}
 			}
 			finally
 			{
+				Environment.SetEnvironmentVariable("PCI8164_CARDS", null);
 				Console.SetError(stderr);
 			}
 		}
@@ -75,7 +88,10 @@ namespace DRAVALIN.Tests
 
 			Thread.Sleep(200);
 			Assert.True(card.Count("_8164_get_io_status") > 0);
+			Stopwatch watch = Stopwatch.StartNew();
 			card.Dispose();
+			Assert.True(watch.ElapsedMilliseconds < 500);
+			Assert.Equal(1, card.Count("_8164_close"));
 			int polled = card.Count("_8164_get_io_status");
 			Thread.Sleep(200);
 			Assert.Equal(polled, card.Count("_8164_get_io_status"));

@@ -65,6 +65,12 @@ namespace DRAVALIN.Tests
 				Assert.Equal(750, device.GetPosTarget(0));
 				Assert.True(device.MotionDone(0));
 				Assert.Equal(0, device.GetVelocity(0));
+				// The poller holds the device's lock for each sweep, so no status read comes between.
+				lock(device)
+				{
+					device.GetPosition(9);
+					Assert.True(device.MotionDone(0));
+				}
 
 				device.AbsMove(1, 500, 10, 20, 0.3, 0.4);
 				device.RelMove(1, 100, 10, 20, 0.3, 0.4);
