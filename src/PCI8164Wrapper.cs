@@ -168,13 +168,9 @@ namespace DRAVALIN.Device
 		public static extern short _8164_start_tr_move_xy(short CardNo,
 			double DistX, double DistY, double StrVel, double MaxVel, double Tacc, double Tdec);
 
-		/// <summary>
-		/// The first parameter is spelled PoxX. It is used as is, and parameter names do not affect
-		/// the native call.
-		/// </summary>
 		[DllImport("8164x64.dll", SetLastError = true)]
 		public static extern short _8164_start_ta_move_xy(short CardNo,
-			double PoxX, double PosY, double StrVel, double MaxVel, double Tacc, double Tdec);
+			double PosX, double PosY, double StrVel, double MaxVel, double Tacc, double Tdec);
 
 		[DllImport("8164x64.dll", SetLastError = true)]
 		public static extern short _8164_start_sr_move_xy(short CardNo,
@@ -183,7 +179,7 @@ namespace DRAVALIN.Device
 
 		[DllImport("8164x64.dll", SetLastError = true)]
 		public static extern short _8164_start_sa_move_xy(short CardNo,
-			double PoxX, double PosY, double StrVel, double MaxVel, double Tacc, double Tdec,
+			double PosX, double PosY, double StrVel, double MaxVel, double Tacc, double Tdec,
 			double SVacc, double SVdec);
 
 		[DllImport("8164x64.dll", SetLastError = true)]
@@ -192,7 +188,7 @@ namespace DRAVALIN.Device
 
 		[DllImport("8164x64.dll", SetLastError = true)]
 		public static extern short _8164_start_ta_move_zu(short CardNo,
-			double PoxX, double PosY, double StrVel, double MaxVel, double Tacc, double Tdec);
+			double PosX, double PosY, double StrVel, double MaxVel, double Tacc, double Tdec);
 
 		[DllImport("8164x64.dll", SetLastError = true)]
 		public static extern short _8164_start_sr_move_zu(short CardNo,
@@ -201,7 +197,7 @@ namespace DRAVALIN.Device
 
 		[DllImport("8164x64.dll", SetLastError = true)]
 		public static extern short _8164_start_sa_move_zu(short CardNo,
-			double PoxX, double PosY, double StrVel, double MaxVel, double Tacc, double Tdec,
+			double PosX, double PosY, double StrVel, double MaxVel, double Tacc, double Tdec,
 			double SVacc, double SVdec);
 
 		// -------------------- N-axis line interpolation --------------------
