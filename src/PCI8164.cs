@@ -31,7 +31,7 @@ namespace DRAVALIN.Device
 		/// <summary>
 		/// Set by the polling thread when its loop ends normally.
 		/// </summary>
-		private System.Threading.AutoResetEvent m_ReadWaitHandleExist;
+		private AutoResetEvent m_ReadWaitHandleExit;
 		MotionSetupForm m_SetupForm = null;
 		#endregion
 
@@ -45,7 +45,7 @@ namespace DRAVALIN.Device
 			m_CardNum = 0;
 			// Auto-reset, so one Set wakes the poller once and the handle then re-arms.
 			m_ReadWaitHandle = new EventWaitHandle(false, EventResetMode.AutoReset);
-			m_ReadWaitHandleExist = new System.Threading.AutoResetEvent(false);
+			m_ReadWaitHandleExit = new AutoResetEvent(false);
 			// The poller starts in the constructor, before the card is opened. It reads status
 			// only for the m_AxisNum axes, so it does no card work until that count is set.
 			m_Thread = new Thread(new ThreadStart(ThreadProc));
@@ -70,7 +70,7 @@ namespace DRAVALIN.Device
 			// the flag at its next check.
 			if(null != m_Thread)
 			{
-				if(!m_ReadWaitHandleExist.WaitOne(500))
+				if(!m_ReadWaitHandleExit.WaitOne(500))
 					m_Thread.Abort();
 
 				m_Thread.Join();
@@ -78,7 +78,7 @@ namespace DRAVALIN.Device
 			// The handles are dropped after the thread is joined, because the poller still uses
 			// them inside its loop.
 			m_ReadWaitHandle = null;
-			m_ReadWaitHandleExist = null;
+			m_ReadWaitHandleExit = null;
 			m_Thread = null;
 
 			//release the parameter space
@@ -776,7 +776,7 @@ namespace DRAVALIN.Device
 					}
 				}
 			}
-			m_ReadWaitHandleExist.Set();
+			m_ReadWaitHandleExit.Set();
 		}
 	} //End of UTBaseDevice for PCI8164
 } //End of DRAVALIN.Device
