@@ -233,7 +233,7 @@ namespace DRAVALIN.Device
 			m_Velocity = null;
 
 			// Returns true only when the last driver call reported zero.
-			return (_lastMessage == 0)?true:false;
+			return _lastMessage == 0;
 		}
 
 		/// <summary>
@@ -327,7 +327,7 @@ namespace DRAVALIN.Device
 		{
 			Int16 Cnt = 0;
 			_lastMessage = PCI8164Wrapper._8164_get_error_counter((short)AxisNo, ref Cnt);
-			return (int)Cnt;
+			return Cnt;
 		}
 
 		/// <summary>
@@ -519,7 +519,7 @@ namespace DRAVALIN.Device
 		/// <returns>TRUE:done, FALSE:busy</returns>
 		public override bool	MotionDone(int AxisNo) //Motion Done
 		{
-			return (0 == PCI8164Wrapper._8164_motion_done((short)AxisNo))?true:false;
+			return 0 == PCI8164Wrapper._8164_motion_done((short)AxisNo);
 		}
 
 
